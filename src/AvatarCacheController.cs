@@ -1,0 +1,19 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class AvatarData
+{
+    public string key_base;
+    public string key_full;
+    public float time;
+}
+
+internal class LRUCompare : IComparer<AvatarData>
+{
+    public int Compare(AvatarData a, AvatarData b)
+    {
+        // Ascending time puts least recently used entries first; e.g. 5 vs 2 gives 3.
+        return (int)(a.time - b.time);
+    }
+}
