@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public class AvatarData
+public partial class AvatarData
 {
     public string key_base;
     public string key_full;

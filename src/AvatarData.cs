@@ -4,7 +4,6 @@ using UnityEngine.Networking;
 /// <summary>
 /// One cached avatar sprite paired with the float time it was stored.
 /// </summary>
-internal class AvatarData {
-    public float time;
+public partial class AvatarData {
     public Sprite sprite;
 }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Common base of managers and views.
+/// </summary>
+public class Base : MonoBehaviour
+{
+}
