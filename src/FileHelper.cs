@@ -62,7 +62,7 @@ public class FileHelper
     {
         FileStream fs = File.Open(binFile, FileMode.Open, FileAccess.Read);
         BinaryReader reader = new BinaryReader(fs);
-        int finNum = reader.Read();
+        int finNum = reader.ReadInt32();
         BinFile[] binFiles = new BinFile[finNum];
         for (int i = 0; i < finNum; ++i)
         {

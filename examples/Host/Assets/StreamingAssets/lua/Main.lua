@@ -12,4 +12,11 @@ function Main()
     sdk:InitSdk()
     print("Main: asking IronSource for a rewarded video")
     sdk:CallSingle("IronSource", "showRewardedVideo", "DefaultRewardedVideo")
+
+    local game = LuaFramework.LuaHelper.GetGameManager()
+    game:CheckExtractResource(function(progress, done)
+        if done then
+            print("Main: the package is extracted to the data folder")
+        end
+    end)
 end
