@@ -10,6 +10,7 @@ public static class LuaBinder
         LuaFramework_LuaHelperWrap.Register(L);
         LuaFramework_SDKManagerWrap.Register(L);
         LuaFramework_GameManagerWrap.Register(L);
+        LuaFramework_SoundManagerWrap.Register(L);
         DCAccountWrap.Register(L);
         DCAccountTypeWrap.Register(L);
         DCGenderWrap.Register(L);

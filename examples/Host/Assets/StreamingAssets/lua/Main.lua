@@ -13,6 +13,11 @@ function Main()
     print("Main: asking IronSource for a rewarded video")
     sdk:CallSingle("IronSource", "showRewardedVideo", "DefaultRewardedVideo")
 
+    local sound = LuaFramework.LuaHelper.GetSoundManager()
+    sound:PlayBGM("music/bgm")
+    local music = sound.gameObject:GetComponent(LuaFramework.LuaHelper.GetType("UnityEngine.AudioSource"))
+    print("Main: background music " .. music.clip.name .. " playing: " .. tostring(music.isPlaying))
+
     local game = LuaFramework.LuaHelper.GetGameManager()
     game:CheckExtractResource(function(progress, done)
         if done then
