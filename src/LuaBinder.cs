@@ -11,6 +11,7 @@ public static class LuaBinder
         LuaFramework_SDKManagerWrap.Register(L);
         LuaFramework_GameManagerWrap.Register(L);
         LuaFramework_SoundManagerWrap.Register(L);
+        LuaFramework_ResourceManagerWrap.Register(L);
         DCAccountWrap.Register(L);
         DCAccountTypeWrap.Register(L);
         DCGenderWrap.Register(L);

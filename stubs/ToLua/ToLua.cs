@@ -18,6 +18,7 @@ namespace LuaInterface
         public static void lua_pushboolean(IntPtr L, bool value) { Lua.FromIntPtr(L).PushBoolean(value); }
         public static void lua_pushstring(IntPtr L, string value) { Lua.FromIntPtr(L).PushString(value); }
         public static void lua_pushnumber(IntPtr L, double value) { Lua.FromIntPtr(L).PushNumber(value); }
+        public static void lua_pushinteger(IntPtr L, long value) { Lua.FromIntPtr(L).PushInteger(value); }
 
         public static double luaL_checknumber(IntPtr L, int stackPos)
         {

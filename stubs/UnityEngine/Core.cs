@@ -363,11 +363,11 @@ namespace UnityEngine
             {
                 if (started.Contains(mb) && mb.isActiveAndEnabled && !mb.destroyed) Send(mb, "Update", new object[0]);
             }
+            foreach (AsyncOperation op in operations.ToArray()) op.Advance();
             foreach (Coroutine co in coroutines.ToArray())
             {
                 if (coroutines.Contains(co) && !co.owner.destroyed && co.owner.gameObject.activeInHierarchy && Ready(co)) Resume(co);
             }
-            foreach (AsyncOperation op in operations.ToArray()) op.Advance();
             Physics2D.Step(deltaTime);
             foreach (Object o in pendingDestroy.ToArray()) DestroyImmediateQuiet(o);
             pendingDestroy.Clear();

@@ -22,6 +22,12 @@ function Main()
     game:CheckExtractResource(function(progress, done)
         if done then
             print("Main: the package is extracted to the data folder")
+            local res = LuaFramework.LuaHelper.GetResManager()
+            res:LoadPrefab("prefabs/hero", function(objs)
+                for i = 0, objs.Length - 1 do
+                    print("Main: loaded prefab " .. objs[i].name)
+                end
+            end)
         end
     end)
 end
