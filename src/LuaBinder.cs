@@ -12,6 +12,8 @@ public static class LuaBinder
         LuaFramework_GameManagerWrap.Register(L);
         LuaFramework_SoundManagerWrap.Register(L);
         LuaFramework_ResourceManagerWrap.Register(L);
+        MeshCurveWrap.Register(L);
+        MeshDataWrap.Register(L);
         DCAccountWrap.Register(L);
         DCAccountTypeWrap.Register(L);
         DCGenderWrap.Register(L);
