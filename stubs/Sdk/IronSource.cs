@@ -2,6 +2,7 @@
 // show-failed event with an IronSourceError, no interstitial is ever ready, and loading loads nothing.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static class IronSourceAdUnits
@@ -92,6 +93,15 @@ public class IronSourceEvents : MonoBehaviour
     public static Action<Dictionary<string, object>> onOfferwallAdCreditedEvent;
     public static Action<IronSourceError> onGetOfferwallCreditsFailedEvent;
     public static Action<bool> onOfferwallAvailableEvent;
+
+    static IronSourceEvents()
+    {
+        // A new scene (Engine.Reset) starts with no listeners.
+        Engine.reset += () =>
+        {
+            foreach (FieldInfo f in typeof(IronSourceEvents).GetFields(BindingFlags.Public | BindingFlags.Static)) f.SetValue(null, null);
+        };
+    }
 
     internal static void Raise(Action<IronSourceError> e, IronSourceError error)
     {

@@ -47,6 +47,19 @@ function Failed() return failed end";
     }
 
     [Fact]
+    public void PauseReachesTheSdksAndDestroyClearsThem()
+    {
+        StartGame(Script);
+        GameObject managers = GameObject.Find("GameManager");
+
+        managers.SendMessage("OnApplicationPause", true);
+        Object.DestroyImmediate(managers.GetComponent<SDKManager>());
+
+        Assert.Contains("IronSource.onApplicationPause True", log.ToString());
+        Assert.Null(LuaHelper.GetSDKManager().Get("IronSource"));
+    }
+
+    [Fact]
     public void DataEyeStartsWithTheChannelAndKeepsTheAccount()
     {
         new GameObject("Main").AddComponent<DataEyeManager>();
