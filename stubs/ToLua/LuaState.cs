@@ -100,6 +100,7 @@ return beginclass, regfunc, regvar, wrap
         readonly List<object> objects = new List<object>();
         readonly Dictionary<object, int> ids = new Dictionary<object, int>(ReferenceEqualityComparer.Instance);
         readonly List<KeraLua.LuaFunction> keep = new List<KeraLua.LuaFunction>();
+        readonly Dictionary<Type, int> classRefs = new Dictionary<Type, int>();
         internal int errorRef, boxRef, arrayRef, objectRef;
         int beginRef, regFuncRef, regVarRef, wrapRef, currentClass;
 
@@ -198,8 +199,6 @@ return beginclass, regfunc, regvar, wrap
             Check(L.PCall(4, 0, 0));
         }
         #endregion
-
-        readonly Dictionary<Type, int> classRefs = new Dictionary<Type, int>();
 
         #region objects
         internal void PushUserData(object o)
@@ -321,6 +320,6 @@ return beginclass, regfunc, regvar, wrap
 
         internal void Push() { state.L.RawGetInteger(LuaRegistry.Index, reference); }
 
-        public void Dispose() { }
+        public void Dispose() { state.L.Unref(LuaRegistry.Index, reference); }
     }
 }
