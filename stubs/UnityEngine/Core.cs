@@ -55,16 +55,12 @@ namespace UnityEngine
             go.activeSelf = false;
             go.layer = src.layer;
             go.tag = src.tag;
-            if (src.transform is RectTransform) go.AddComponent<RectTransform>();
+            RectTransform rt = src.transform as RectTransform;
+            if (rt != null) go.AddComponent<RectTransform>().sizeDelta = rt.sizeDelta;
             go.transform.SetParent(parent, false);
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localRotation = src.transform.localRotation;
             go.transform.localScale = src.transform.localScale;
-            RectTransform rt = src.transform as RectTransform;
-            if (rt != null)
-            {
-                ((RectTransform)go.transform).sizeDelta = rt.sizeDelta;
-            }
             foreach (Component c in src.components)
             {
                 if (c is Transform) continue;
