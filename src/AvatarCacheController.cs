@@ -13,7 +13,7 @@ internal class LRUCompare : IComparer<AvatarData>
 {
     public int Compare(AvatarData a, AvatarData b)
     {
-        // Ascending time puts least recently used entries first; e.g. 5 vs 2 gives 3.
-        return (int)(a.time - b.time);
+        // Ascending time puts least recently used entries first; e.g. 5 vs 2 gives 1, 2.2 vs 2.7 gives -1.
+        return a.time.CompareTo(b.time);
     }
 }

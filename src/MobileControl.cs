@@ -94,7 +94,7 @@ public class MobileControl : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
             // Strength goes only to the control listeners; movement speed does not depend on dis.
             move.CtrlCommond(dir, dis);
             float angle = Vector2.Angle(dir, Vector2.up);
-            if (angle <= 35)
+            if (angle <= 45)
             {
                 move.MoveCommond(Vector2.up, dir);
             }

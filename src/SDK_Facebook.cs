@@ -54,11 +54,12 @@ public class SDK_Facebook : ISDK
     }
 
     /// <summary>
-    /// Level and ad-click events need arg[0] to be a string. Other events are sent only when arg is
-    /// null; calling with no extra arguments passes an empty array, so such an event is dropped.
+    /// Level and ad-click events need arg[0] to be a string. Other events are sent only when there
+    /// are no extra arguments (arg is null or empty).
     /// </summary>
     public void Call(string event_, params object[] arg)
     {
+        if (arg != null && arg.Length == 0) arg = null;
         if (event_ == "logAchieveLevelEvent" && arg != null)
         {
             this.logAchieveLevelEvent((string)arg[0]);

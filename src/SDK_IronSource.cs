@@ -29,6 +29,7 @@ public class SDK_IronSource : ISDK
 
     public void Call(string event_, params object[] arg)
     {
+        if (arg != null && arg.Length == 0) arg = null;
         // A string arg[0] names the placement; a non-string first argument becomes a null
         // placement.
         if (event_ == "showRewardedVideo")

@@ -93,6 +93,14 @@ public class ControlTests : GameTest
         Assert.Equal("move (0.00, 0.00)", heard[heard.Count - 2]);
         Assert.Equal(Vector3.zero, touch.localPosition);
         Assert.Equal(Vector3.zero, main.localPosition);
+
+        // 40 degrees off up still moves the player along the stick.
+        joy.OnPointerDown(new PointerEventData { position = new Vector2(960, 540) });
+        joy.OnDrag(new PointerEventData { position = new Vector2(960 + 90 * Mathf.Sin(40 * Mathf.Deg2Rad), 540 + 90 * Mathf.Cos(40 * Mathf.Deg2Rad)) });
+        Step();
+
+        Assert.Equal("move (0.00, 1.00)", heard[heard.Count - 1]);
+        Assert.True(player.transform.position.y > 0);
     }
 
     [Fact]

@@ -18,14 +18,15 @@ public class HelperTests : GameTest
     {
         List<AvatarData> list = new List<AvatarData>
         {
-            new AvatarData { key_base = "b", time = 5 },
-            new AvatarData { key_base = "a", time = 2 },
-            new AvatarData { key_base = "c", time = 9 },
+            new AvatarData { key_base = "c", time = 7.9f },
+            new AvatarData { key_base = "b", time = 7.1f },
+            new AvatarData { key_base = "d", time = 8.4f },
+            new AvatarData { key_base = "a", time = 6.5f },
         };
 
         list.Sort(new LRUCompare());
 
-        Assert.Equal(new[] { "a", "b", "c" }, list.ConvertAll(a => a.key_base));
+        Assert.Equal(new[] { "a", "b", "c", "d" }, list.ConvertAll(a => a.key_base));
     }
 
     [Fact]

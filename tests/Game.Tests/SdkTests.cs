@@ -31,8 +31,9 @@ function Failed() return failed end";
         StartGame(Script);
 
         Lua("Single", "IronSource", "showRewardedVideo", "DefaultRewardedVideo");
+        Lua("Single", "IronSource", "showRewardedVideo");
 
-        Assert.Equal(1.0, Lua("Failed")[0]);
+        Assert.Equal(2.0, Lua("Failed")[0]);
     }
 
     [Fact]
@@ -41,9 +42,11 @@ function Failed() return failed end";
         StartGame(Script);
 
         Lua("Single", "Facebook", "logAchieveLevelEvent", "7");
+        Lua("Single", "Facebook", "fb_mobile_tutorial_completion");
 
         Assert.Contains("com.dalvarix.facebook.FacebookEvent.Init(", log.ToString());
         Assert.Contains("com.dalvarix.facebook.FacebookEvent.logAchieveLevelEvent(7)", log.ToString());
+        Assert.Contains("com.dalvarix.facebook.FacebookEvent.Event(fb_mobile_tutorial_completion)", log.ToString());
     }
 
     [Fact]
