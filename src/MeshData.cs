@@ -150,7 +150,8 @@ public class MeshData
     }
 
     /// <summary>
-    /// Rebuilds the rim from the radii, scaled to span width across and height up.
+    /// Rebuilds the rim from the radii, scaled to span width across and height up; the radii and
+    /// angles follow the scaled rim.
     /// </summary>
     public void RecalculateVertrices(float width, float height)
     {
@@ -172,7 +173,13 @@ public class MeshData
         float sy = fit && max.y > min.y ? height / (max.y - min.y) : 1;
         for (int i = 0; i < rim.Length; i++)
         {
-            vertices[i + 1] = vertices[0] + new Vector3(rim[i].x * sx, rim[i].y * sy, 0);
+            Vector2 p = new Vector2(rim[i].x * sx, rim[i].y * sy);
+            vertices[i + 1] = vertices[0] + new Vector3(p.x, p.y, 0);
+            radii[i] = p.magnitude;
+            if (radii[i] > 0)
+            {
+                angles[i] = Mathf.Atan2(p.y, p.x) * Mathf.Rad2Deg;
+            }
         }
     }
 

@@ -22,7 +22,7 @@ namespace LuaFramework
         private List<string> ignorePaths = new List<string>();
         private Dictionary<string, string[]> detachDic = new Dictionary<string, string[]>();
         /// <summary>
-        /// The remote files.txt last fetched, by file name; null when none is held.
+        /// The remote files.txt last fetched, by file name; null until one is fetched.
         /// </summary>
         private Dictionary<string, string[]> remoteFiles;
         private List<Coroutine> downloads = new List<Coroutine>();
@@ -79,11 +79,11 @@ namespace LuaFramework
         }
 
         /// <summary>
-        /// True when no file of the group is left to download.
+        /// True when no file of the group is left to download; false before any list is fetched.
         /// </summary>
         public bool CheckDownLoadDetachFile(string key)
         {
-            return Differing(name => InGroup(key, name)).Count == 0;
+            return remoteFiles != null && Differing(name => InGroup(key, name)).Count == 0;
         }
 
         public void CheckDownLoadDetachFile(LuaFunction func)
@@ -101,12 +101,11 @@ namespace LuaFramework
                 StopCoroutine(co);
             }
             downloads.Clear();
-            remoteFiles = null;
         }
 
         public bool NeedUpdateSpecific(string path)
         {
-            return Differing(name => name.StartsWith(path)).Count > 0;
+            return remoteFiles == null || Differing(name => name.StartsWith(path)).Count > 0;
         }
 
         /// <summary>
@@ -242,17 +241,14 @@ namespace LuaFramework
 
         private IEnumerator OnDownload(Predicate<string> wanted, LuaFunction func)
         {
-            if (remoteFiles == null)
+            WWW listWWW = new WWW(AppConst.WebUrl + "files.txt");
+            yield return listWWW;
+            if (!string.IsNullOrEmpty(listWWW.error))
             {
-                WWW listWWW = new WWW(AppConst.WebUrl + "files.txt");
-                yield return listWWW;
-                if (!string.IsNullOrEmpty(listWWW.error))
-                {
-                    func.Call(0, true, listWWW.error);
-                    yield break;
-                }
-                remoteFiles = ParseList(listWWW.text);
+                func.Call(0, true, listWWW.error);
+                yield break;
             }
+            remoteFiles = ParseList(listWWW.text);
             List<string[]> files = Differing(wanted);
             for (int i = 0; i < files.Count; i++)
             {

@@ -35,7 +35,14 @@ namespace LuaFramework
             {
                 return null;
             }
-            return func.Call(args);
+            try
+            {
+                return func.Call(args);
+            }
+            finally
+            {
+                func.Dispose();
+            }
         }
 
         void OnDestroy()

@@ -27,6 +27,8 @@ namespace LuaFramework
         private AssetBundleManifest manifest;
         private Dictionary<string, AssetBundle> bundles = new Dictionary<string, AssetBundle>();
         private List<GameObject> cache = new List<GameObject>();
+        private Dictionary<GameObject, string> prefabNames = new Dictionary<GameObject, string>();
+        private HashSet<Button> soundButtons = new HashSet<Button>();
         #endregion
 
         #region asset bundles
@@ -226,12 +228,12 @@ namespace LuaFramework
         }
 
         /// <summary>
-        /// A kept object of the prefab's name, else a new copy, under parent; with bCount its name
-        /// ends with its index among the parent's children.
+        /// A kept object made from a prefab of that name, else a new copy, under parent; with bCount
+        /// its name ends with its index among the parent's children.
         /// </summary>
         public RectTransform AddPrefabChild(GameObject parent, GameObject prefab, bool bCount)
         {
-            GameObject go = cache.Find(o => o != null && o.name == prefab.name);
+            GameObject go = cache.Find(o => o != null && (prefabNames.ContainsKey(o) ? prefabNames[o] : o.name) == prefab.name);
             if (go != null)
             {
                 cache.Remove(go);
@@ -240,6 +242,7 @@ namespace LuaFramework
             else
             {
                 go = Instantiate(prefab);
+                prefabNames[go] = prefab.name;
             }
             go.transform.SetParent(parent.transform, false);
             go.transform.localPosition = Vector3.zero;
@@ -298,6 +301,10 @@ namespace LuaFramework
             if (button == null)
             {
                 button = go.AddComponent<Button>();
+            }
+            if (!soundButtons.Add(button))
+            {
+                return button;
             }
             button.onClick.AddListener(() =>
             {

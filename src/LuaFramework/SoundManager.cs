@@ -134,7 +134,7 @@ namespace LuaFramework
 
         public void Play(AudioClip clip, Vector3 pos)
         {
-            if (CanPlaySoundEffect())
+            if (clip != null && CanPlaySoundEffect())
             {
                 AudioSource.PlayClipAtPoint(clip, pos);
             }

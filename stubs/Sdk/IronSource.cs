@@ -1,5 +1,6 @@
-// Stand-in for the IronSource ad network: an ad network with no ads to fill. Every show raises its
-// show-failed event with an IronSourceError, no interstitial is ever ready, and loading loads nothing.
+// Stand-in for the IronSource ad network: an ad network with no ads to fill. A rewarded video or
+// offerwall show raises its show-failed event with an IronSourceError, no interstitial is ever ready,
+// and loading loads nothing.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -10,7 +11,6 @@ public static class IronSourceAdUnits
     public const string REWARDED_VIDEO = "rewardedvideo";
     public const string INTERSTITIAL = "interstitial";
     public const string OFFERWALL = "offerwall";
-    public const string BANNER = "banner";
 }
 
 public class IronSourceError
@@ -18,8 +18,6 @@ public class IronSourceError
     readonly int code;
     readonly string description;
     public IronSourceError(int code, string description) { this.code = code; this.description = description; }
-    public int getCode() { return code; }
-    public string getDescription() { return description; }
     public override string ToString() { return code + " : " + description; }
 }
 
@@ -27,12 +25,6 @@ public class IronSourcePlacement
 {
     readonly string placementName, rewardName;
     readonly int rewardAmount;
-    public IronSourcePlacement(string placementName, string rewardName, int rewardAmount)
-    {
-        this.placementName = placementName;
-        this.rewardName = rewardName;
-        this.rewardAmount = rewardAmount;
-    }
     public string getPlacementName() { return placementName; }
     public string getRewardName() { return rewardName; }
     public int getRewardAmount() { return rewardAmount; }
@@ -68,7 +60,6 @@ public class IronSource
     public void showInterstitial(string placementName)
     {
         Debug.Log("IronSource.showInterstitial " + placementName);
-        IronSourceEvents.Raise(IronSourceEvents.onInterstitialAdShowFailedEvent, NoFill(IronSourceAdUnits.INTERSTITIAL));
     }
 }
 
@@ -86,7 +77,6 @@ public class IronSourceEvents : MonoBehaviour
     public static Action onInterstitialAdClosedEvent;
     public static Action onInterstitialAdOpenedEvent;
     public static Action onInterstitialAdShowSucceededEvent;
-    public static Action<IronSourceError> onInterstitialAdShowFailedEvent;
     public static Action onOfferwallClosedEvent;
     public static Action onOfferwallOpenedEvent;
     public static Action<IronSourceError> onOfferwallShowFailedEvent;

@@ -41,6 +41,7 @@ local function wrap(f)
     return table.unpack(r, 1, r.n)
   end
 end
+reflect_get, reflect_set, reflect_call = wrap(reflect_get), wrap(reflect_set), wrap(reflect_call)
 local function index(self, k)
   local c = getmetatable(self)
   while c do
@@ -61,7 +62,7 @@ local function newindex(self, k, v)
     if s then return s(self, v) end
     c = classes[rawget(c, '.base')]
   end
-  reflect_set(self, k, v)
+  return reflect_set(self, k, v)
 end
 local static = {
   __index = function(t, k)
@@ -262,12 +263,6 @@ return beginclass, regfunc, regvar, wrap
         public void DoFile(string fileName)
         {
             Check(L.LoadFile(fileName));
-            Check(L.PCall(0, 0, 0));
-        }
-
-        public void DoString(string chunk, string chunkName = "chunk")
-        {
-            Check(L.LoadString(chunk, chunkName));
             Check(L.PCall(0, 0, 0));
         }
 

@@ -155,10 +155,15 @@ namespace LuaInterface
             if (o == null || o is T) return (T)o;
             LuaFunction func = o as LuaFunction;
             if (func == null) throw ArgError(L, stackPos, typeof(T).Name);
-            ParameterExpression[] ps = typeof(T).GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType, p.Name)).ToArray();
+            return (T)(object)MakeDelegate(func, typeof(T));
+        }
+
+        static Delegate MakeDelegate(LuaFunction func, Type t)
+        {
+            ParameterExpression[] ps = t.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType, p.Name)).ToArray();
             Expression call = Expression.Call(Expression.Constant(func), typeof(LuaFunction).GetMethod("Call"),
                 Expression.NewArrayInit(typeof(object), ps.Select(p => Expression.Convert(p, typeof(object)))));
-            return Expression.Lambda<T>(call, ps).Compile();
+            return Expression.Lambda(t, call, ps).Compile();
         }
 
         public static object CheckObject(IntPtr L, int stackPos, Type type)
@@ -270,6 +275,7 @@ namespace LuaInterface
         {
             if (v == null || t.IsInstanceOfType(v)) return v;
             if (t == typeof(Vector2) && v is Vector3) return (Vector2)(Vector3)v;
+            if (v is LuaFunction && typeof(Delegate).IsAssignableFrom(t)) return MakeDelegate((LuaFunction)v, t);
             if (t.IsEnum) return Enum.ToObject(t, Convert.ToInt32(v));
             return Convert.ChangeType(v, t);
         }

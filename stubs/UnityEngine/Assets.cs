@@ -16,11 +16,9 @@ namespace UnityEngine
         Task<byte[]> task;
         byte[] m_bytes;
         string m_error;
-        public string url { get; private set; }
 
         public WWW(string url)
         {
-            this.url = url;
             if (url.StartsWith("http://") || url.StartsWith("https://"))
             {
                 task = http.GetAsync(url).ContinueWith(t =>
@@ -96,9 +94,7 @@ namespace UnityEngine
             if (type == typeof(AssetBundleManifest)) return new AssetBundleManifest(lines);
             return lines.Contains(name) ? Placeholder(type, name) : null;
         }
-        public T[] LoadAllAssets<T>() where T : Object { return lines.Select(l => (T)Placeholder(typeof(T), l)).ToArray(); }
         public Object[] LoadAllAssets(Type type) { return lines.Select(l => Placeholder(type, l)).ToArray(); }
-        public string[] GetAllAssetNames() { return (string[])lines.Clone(); }
         public string[] GetAllScenePaths() { return lines.Where(l => l.EndsWith(".unity")).ToArray(); }
         public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
     }
@@ -120,7 +116,6 @@ namespace UnityEngine
             string[] d;
             return deps.TryGetValue(assetBundleName, out d) ? (string[])d.Clone() : new string[0];
         }
-        public string[] GetAllAssetBundles() { return deps.Keys.ToArray(); }
     }
 
     public static class Resources

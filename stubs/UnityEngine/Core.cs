@@ -87,7 +87,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -99,7 +98,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return m_transform; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeInHierarchy { get { return activeSelf && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy); } }
 
         void Attach(Component c)
@@ -188,11 +186,8 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 
         internal override void DestroyNow()
         {
@@ -237,7 +232,6 @@ namespace UnityEngine
             return co;
         }
         public void StopCoroutine(Coroutine co) { Engine.coroutines.Remove(co); }
-        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
     }
 
     public class Transform : Component
@@ -322,14 +316,12 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta;
-        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
     }
 
     public static class Time
     {
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
     }
 
     /// <summary>
@@ -350,7 +342,8 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            Time.frameCount++;
+            // Coroutines started during this frame first resume on the next one.
+            Coroutine[] running = coroutines.ToArray();
             foreach (MonoBehaviour mb in Behaviours())
             {
                 if (started.Add(mb)) Send(mb, "Start", new object[0]);
@@ -360,7 +353,7 @@ namespace UnityEngine
                 if (started.Contains(mb) && mb.isActiveAndEnabled && !mb.destroyed) Send(mb, "Update", new object[0]);
             }
             foreach (AsyncOperation op in operations.ToArray()) op.Advance();
-            foreach (Coroutine co in coroutines.ToArray())
+            foreach (Coroutine co in running)
             {
                 if (coroutines.Contains(co) && !co.owner.destroyed && co.owner.gameObject.activeInHierarchy && Ready(co)) Resume(co);
             }
@@ -386,7 +379,6 @@ namespace UnityEngine
             operations.Clear();
             Time.deltaTime = 0;
             Time.time = 0;
-            Time.frameCount = 0;
             if (reset != null) reset();
         }
 

@@ -60,7 +60,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         internal Vector2? target;
-        public Vector2 position { get { return transform.position; } }
         /// <summary>Takes effect at the next physics step.</summary>
         public void MovePosition(Vector2 position) { target = position; }
     }
@@ -68,16 +67,12 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider;
-        public Collider2D otherCollider;
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
         public Transform transform { get { return collider == null ? null : collider.transform; } }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
@@ -120,7 +115,7 @@ namespace UnityEngine
                 }
                 if (t <= distance && (best.collider == null || t < best.distance))
                 {
-                    best = new RaycastHit2D { collider = c, distance = t, point = origin + d * t };
+                    best = new RaycastHit2D { collider = c, distance = t };
                 }
             }
             return best;
@@ -169,7 +164,7 @@ namespace UnityEngine
         static void Deliver(Collider2D self, Collider2D other, string phase, bool trigger)
         {
             if (self.destroyed) return;
-            object arg = trigger ? (object)other : new Collision2D { collider = other, otherCollider = self };
+            object arg = trigger ? (object)other : new Collision2D { collider = other };
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase + "2D";
             self.gameObject.SendMessage(message, arg);
             Rigidbody2D body = self.attachedRigidbody;

@@ -35,16 +35,7 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public bool orthographic = true;
         public float aspect { get { return Screen.width / (float)Screen.height; } }
-        public static Camera main
-        {
-            get
-            {
-                GameObject go = GameObject.FindGameObjectWithTag("MainCamera");
-                return go == null ? null : go.GetComponent<Camera>();
-            }
-        }
 
         public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
         public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(ScreenToViewportPoint(p)); }
@@ -57,14 +48,10 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static int GetInt(string key, int defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
+        static readonly Dictionary<string, int> values = new Dictionary<string, int>();
+        public static int GetInt(string key, int defaultValue = 0) { int v; return values.TryGetValue(key, out v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-        public static void SetString(string key, string value) { values[key] = value; }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     public static class GUIUtility
@@ -75,7 +62,7 @@ namespace UnityEngine
     public class Sprite : Object { }
     public class Material : Object { }
     public class Texture2D : Object { }
-    public class TextAsset : Object { public string text = ""; }
+    public class TextAsset : Object { }
     public sealed class AudioClip : Object { }
 
     public class Renderer : Component
@@ -84,7 +71,6 @@ namespace UnityEngine
         public int sortingOrder;
         public int sortingLayerID;
         public string sortingLayerName = "Default";
-        public Material material;
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -93,8 +79,6 @@ namespace UnityEngine
         public Color color = Color.white;
         public bool flipX, flipY;
     }
-
-    public sealed class MeshRenderer : Renderer { }
 
     public sealed class Mesh : Object
     {
@@ -112,8 +96,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1;
-        public bool mute;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
@@ -136,7 +118,6 @@ namespace UnityEngine
         public void Call(string method, params object[] args) { Log(method, args); }
         public T Call<T>(string method, params object[] args) { Log(method, args); return default(T); }
         public void CallStatic(string method, params object[] args) { Log(method, args); }
-        public T CallStatic<T>(string method, params object[] args) { Log(method, args); return default(T); }
         public T GetStatic<T>(string field)
         {
             Log(field, null);

@@ -9,15 +9,9 @@ namespace UnityEngine.UI
         public Color color = Color.white;
     }
 
-    public class Image : Graphic
-    {
-        public Sprite sprite;
-    }
+    public class Image : Graphic { }
 
-    public class Text : Graphic
-    {
-        public string text = "";
-    }
+    public class Text : Graphic { }
 
     public class Button : Behaviour
     {
@@ -25,7 +19,6 @@ namespace UnityEngine.UI
         {
             readonly List<Action> listeners = new List<Action>();
             public void AddListener(Action call) { listeners.Add(call); }
-            public void RemoveAllListeners() { listeners.Clear(); }
             public void Invoke() { foreach (Action a in listeners.ToArray()) a(); }
         }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();

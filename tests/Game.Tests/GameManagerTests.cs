@@ -80,6 +80,11 @@ function Last() local c = calls[#calls] return c and c.p, c and c.done, c and c.
         Assert.Equal(new[] { "a.txt|new|9|res", "keep.txt|k|1|res", "b.txt|b|9|res" }, File.ReadAllLines(Data("files.txt")));
         Assert.Equal(new object[] { 1.0, true, null, 3.0 }, Do("return Last()"));
         Assert.Equal(false, Do("return gm:CheckDownLoadDetachFile('extra')")[0]);
+
+        Serve("a.txt|new|9|res\nb.txt|b|9|res\nkeep.txt|k|1|res\nnew2.txt|n|9|res\n", "new2.txt");
+        Do("gm:CheckUpdate(progress)");
+        Step(3);
+        Assert.Equal("new new2.txt", File.ReadAllText(Data("new2.txt")));
     }
 
     [Fact]
@@ -103,7 +108,8 @@ function Last() local c = calls[#calls] return c and c.p, c and c.done, c and c.
         StartGame(Script);
         Serve("detach/y.txt|y|9|res\ndetach/z.txt|z|9|res\n", "detach/y.txt", "detach/z.txt");
 
-        Do("gm:AddDetachDic('extra', {'detach/'}) gm:DownLoadDetachFile('extra', progress)");
+        Assert.Equal(new object[] { false, true }, Do("gm:AddDetachDic('extra', {'detach/'}) return gm:CheckDownLoadDetachFile('extra'), gm:NeedUpdateSpecific('detach/')"));
+        Do("gm:DownLoadDetachFile('extra', progress)");
         Step(4);
 
         Assert.Equal("new detach/z.txt", File.ReadAllText(Data("detach/z.txt")));
@@ -128,7 +134,7 @@ function Last() local c = calls[#calls] return c and c.p, c and c.done, c and c.
         Assert.Equal(new object[] { false, 0.0, true }, Do("return gm:NeedUpdateSpecific('ui/'), gm:GetAllDownloadedSize('ui/'), gm:NeedUpdateSpecific('snd/')"));
         Assert.False(File.Exists(Data("snd/c.mp3")));
         Do("gm:RestDownloadState()");
-        Assert.Equal(false, Do("return gm:NeedUpdateSpecific('snd/')")[0]);
+        Assert.Equal(true, Do("return gm:NeedUpdateSpecific('snd/')")[0]);
     }
 
     [Fact]

@@ -17,13 +17,18 @@ public class MeshLuaTests : GameTest
             md:ModifyVerticesRound(90, 3)
             md:ApplyUpdate()
             local v = mesh.vertices
-            return v.Length, v[1].x, v[2].x, v[3].y, v[3].x");
+            local fit = MeshData.New(square, 8, function(m) fitted = m end)
+            fit:RecalculateVertrices(4, 2)
+            fit:ModifyVerticesRound(0, 1.5)
+            fit:ApplyUpdate()
+            return v.Length, v[1].x, v[2].x, v[3].y, v[3].x, fitted.vertices[1].x");
 
         Assert.Equal(9.0, r[0]);
         Assert.Equal(0.5, (double)r[1], 4);
         Assert.Equal(1.0, (double)r[2], 4);
         Assert.Equal(1.0, (double)r[3], 4);
         Assert.Equal(0.0, (double)r[4], 4);
+        Assert.Equal(1.5, (double)r[5], 4);
     }
 
     [Fact]

@@ -53,7 +53,11 @@ public class ResourceManagerTests : GameTest
             res:AddPrefabChild(parent, item)
             local reused = parent.transform:GetChild(0).gameObject == first
             res:AddPrefabChild(parent, item, true)
-            return kept, res:GetCacheCount(), reused, first.activeSelf, parent.transform:GetChild(1).name");
+            local counted = parent.transform:GetChild(1).name
+            res:CollectAllchild(parent)
+            res:AddPrefabChild(parent, item, true)
+            res:AddPrefabChild(parent, item, true)
+            return kept, res:GetCacheCount(), reused, first.activeSelf, counted");
 
         Assert.Equal(new object[] { 1.0, 0.0, true, true, "Item1" }, r);
     }
@@ -73,14 +77,20 @@ public class ResourceManagerTests : GameTest
     }
 
     [Fact]
-    public void AButtonClickPlaysTheDefaultSound()
+    public void AButtonClickPlaysTheDefaultSoundAndCallsLua()
     {
         Write("Assets/Resources/sfx/click.wav", "");
 
-        Do(@"LuaFramework.LuaHelper.GetSoundManager().BtDefautSound = 'sfx/click'
-            res:AddButton(res:CreateUIObject('Text')).onClick:Invoke()");
+        object[] r = Do(@"LuaFramework.LuaHelper.GetSoundManager().BtDefautSound = 'sfx/click'
+            local go = res:CreateUIObject('Text')
+            res:AddButton(go)
+            res:AddButton(go).onClick:AddListener(function() clicks = (clicks or 0) + 1 end)
+            local button = go:GetComponent(LuaFramework.LuaHelper.GetType('UnityEngine.UI.Button'))
+            button.onClick:Invoke()
+            return clicks, pcall(function() button.enabled = 'no' end)");
 
-        Assert.Contains("PlayClipAtPoint sfx/click", log.ToString());
+        Assert.Equal(new object[] { 1.0, false }, new[] { r[0], r[1] });
+        Assert.Single(log.ToString().Split('\n'), line => line.Contains("PlayClipAtPoint sfx/click"));
     }
 
     [Fact]

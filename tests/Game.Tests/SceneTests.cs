@@ -77,17 +77,20 @@ public class SceneTests : GameTest
         GameObject go = new GameObject("Hero");
         go.AddComponent<SpriteRenderer>().sortingOrder = 10;
         go.AddComponent<Shadow2D>();
-        for (int i = 1; i <= 6; i++)
+        List<GameObject> shadows = new List<GameObject>();
+        List<int> destroyed = new List<int>();
+        for (int frame = 1; frame <= 30; frame++)
         {
-            go.transform.position = new Vector3(i * 0.1f, 0, 0);
+            if (frame <= 9) go.transform.position = new Vector3(frame * 0.1f, 0, 0);
             Step();
+            foreach (GameObject o in Engine.objects) if (o.name == "shadow" && !shadows.Contains(o)) shadows.Add(o);
+            foreach (GameObject o in shadows) if (o == null && destroyed.Count < shadows.IndexOf(o) + 1) destroyed.Add(frame);
+            if (frame != 4) continue;
+            SpriteRenderer first = shadows[0].GetComponent<SpriteRenderer>();
+            Assert.Equal(1 - 2 / 18f, first.color.a, 3);
+            Assert.Equal(9, first.sortingOrder);
         }
-        SpriteRenderer shadow = GameObject.Find("shadow").GetComponent<SpriteRenderer>();
-        Assert.True(shadow.color.a < 1);
-        Assert.Equal(9, shadow.sortingOrder);
-
-        Step(30);
-        Assert.Null(GameObject.Find("shadow"));
+        Assert.Equal(new[] { 21, 24, 27 }, destroyed);
     }
 
     [Fact]

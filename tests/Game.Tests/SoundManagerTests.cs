@@ -56,6 +56,8 @@ public class SoundManagerTests : GameTest
     public void AnUnknownClipIsNilAndANumberIsNoClip()
     {
         Assert.Null(Do("return snd:LoadAudioClip('music/none')")[0]);
+        Do("snd:Play('sfx/none')");
+        Assert.DoesNotContain("PlayClipAtPoint", log.ToString());
 
         object[] r = Do("return pcall(snd.Play, snd, 42)");
         Assert.Equal(false, r[0]);
