@@ -69,6 +69,8 @@ namespace UnityEngine
                 {
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
+                        // a copy's click event starts empty: there are no listeners set up in an editor to copy
+                        if (f.FieldType == typeof(UI.Button.ButtonClickedEvent)) continue;
                         if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) f.SetValue(n, f.GetValue(c));
                     }
                 }

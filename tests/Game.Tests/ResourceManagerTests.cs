@@ -57,9 +57,15 @@ public class ResourceManagerTests : GameTest
             res:CollectAllchild(parent)
             res:AddPrefabChild(parent, item, true)
             res:AddPrefabChild(parent, item, true)
-            return kept, res:GetCacheCount(), reused, first.activeSelf, counted");
+            local row, list, heard = res:CreateUIObject('Image'), res:CreateUIObject('Image'), {}
+            res:AddButton(row)
+            for i = 1, 2 do
+                res:AddButton(res:AddPrefabChild(list, row, true).gameObject).onClick:AddListener(function() heard[#heard + 1] = i end)
+            end
+            list.transform:GetChild(1).gameObject:GetComponent(LuaFramework.LuaHelper.GetType('UnityEngine.UI.Button')).onClick:Invoke()
+            return kept, res:GetCacheCount(), reused, first.activeSelf, counted, table.concat(heard, ',')");
 
-        Assert.Equal(new object[] { 1.0, 0.0, true, true, "Item1" }, r);
+        Assert.Equal(new object[] { 1.0, 0.0, true, true, "Item1", "2" }, r);
     }
 
     [Fact]
