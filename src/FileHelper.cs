@@ -145,16 +145,22 @@ public class FileHelper
     /// <summary>
     /// Each entry holds the four fb.bin fields and a token as strings, then the rotated bytes with
     /// no length prefix. ReadBinary reads as many bytes as the size field says, so that field must
-    /// equal the file's length.
+    /// equal the file's length. A listed file that is missing gets no entry.
     /// </summary>
     public static void WritteBin(string InDir, string[] filecontent, string filename)
     {
         BinaryWriter writer = new BinaryWriter(File.Create(filename));
-        writer.Write(filecontent.Length);
+        writer.Write(Array.FindAll(filecontent, l => File.Exists(InDir + l.Split('|')[0])).Length);
 
         foreach (string l in filecontent)
         {
             string[] arr = l.Split('|');
+            string path = InDir + arr[0];
+            if (!File.Exists(path))
+            {
+                Debug.LogError(string.Format("{0} not exists!", path));
+                continue;
+            }
             writer.Write(arr[0]);
             writer.Write(arr[1]);
             writer.Write(arr[2]);
@@ -163,12 +169,6 @@ public class FileHelper
             // for decoding.
             string token = GetRandomToken();
             writer.Write(token);
-            string path = InDir + arr[0];
-            if (!File.Exists(path))
-            {
-                Debug.LogError(string.Format("{0} not exists!", path));
-                continue;
-            }
             byte[] bytes = File.ReadAllBytes(path);
             writer.Write(Encrypt(bytes, token, ENCRYPT));
         }
@@ -228,6 +228,7 @@ public class FileHelper
         {
             fileName.Add(reader.ReadString());
         }
+        reader.Close();
 
         int progressIndex = 0;
         StringWriter writter = new StringWriter();

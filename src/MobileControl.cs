@@ -100,18 +100,18 @@ public class MobileControl : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
             }
             else if (angle >= 135)
             {
-                move.MoveCommond(Vector2.up, dir);
+                move.MoveCommond(Vector2.down, dir);
             }
             else
             {
                 angle = Vector2.Angle(dir, Vector2.left);
                 if (angle <= 45)
                 {
-                    move.MoveCommond(Vector2.up, dir);
+                    move.MoveCommond(Vector2.left, dir);
                 }
                 else if (angle >= 135)
                 {
-                    move.MoveCommond(Vector2.up, dir);
+                    move.MoveCommond(Vector2.right, dir);
                 }
             }
         }

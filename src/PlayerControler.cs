@@ -22,6 +22,7 @@ public class PlayerControler : MonoBehaviour
     [SerializeField]
     public Collider2D[] RadarGroup;
     private Vector2 posRecord;
+    private bool movePending;
     private Collider2D _selfCollider;
     private int touchLayer;
     #endregion
@@ -48,12 +49,12 @@ public class PlayerControler : MonoBehaviour
     }
 
     /// <summary>
-    /// Skipped whenever RadarGroup is non-null, so an assigned array must hold eight sensors in
+    /// Skipped whenever RadarGroup is non-empty, so an assigned array must hold eight sensors in
     /// this same index layout.
     /// </summary>
     private void addCheckCollider()
     {
-        if (RadarGroup != null)
+        if (RadarGroup != null && RadarGroup.Length > 0)
         {
             return;
         }
@@ -126,7 +127,7 @@ public class PlayerControler : MonoBehaviour
         }
         if (realDir != Vector2.zero)
         {
-            Vector2 to = new Vector2(transform.position.x, transform.position.y);
+            Vector2 to = movePending ? posRecord : new Vector2(transform.position.x, transform.position.y);
             to += realDir * speed * Time.deltaTime;
             MoveToPos(to);
 
@@ -189,7 +190,7 @@ public class PlayerControler : MonoBehaviour
         }
         if (dir != Vector2.zero)
         {
-            Vector2 to = new Vector2(transform.position.x, transform.position.y);
+            Vector2 to = movePending ? posRecord : new Vector2(transform.position.x, transform.position.y);
             to += dir * speed * Time.deltaTime;
             MoveToPos(to);
 
@@ -197,11 +198,22 @@ public class PlayerControler : MonoBehaviour
     }
 
     /// <summary>
-    /// Z is dropped and the move lands on the next physics step, so obstacles still collide.
+    /// Z is dropped and the move lands on the next physics step, so obstacles still collide. Moves
+    /// made before that step go on from this one.
     /// </summary>
     public void MoveToPos(Vector3 pos)
     {
+        posRecord = pos;
+        movePending = true;
         _rigidbody.MovePosition(pos);
+    }
+
+    /// <summary>
+    /// The physics step that follows applies the pending move.
+    /// </summary>
+    private void FixedUpdate()
+    {
+        movePending = false;
     }
 
     private void OnCollisionExit2D(Collision2D collision)

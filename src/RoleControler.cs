@@ -30,14 +30,16 @@ public class RoleControler : MonoBehaviour
         {
             // s_path is a class, so this element is the tail entry still in the queue, and setting
             // its x and y below moves that queued point.
-            s_path lastBack = path.ToArray()[path.Count - 1];
+            s_path[] queued = path.ToArray();
+            s_path lastBack = queued[path.Count - 1];
+            s_path prevBack = queued[path.Count - 2];
             //如果最后一个路径是一样的则跳过
             if (lastBack.pos == pos)
             {
                 return;
             }
-            //如果两个点在同一直线上且速度一样 则替换最后一个点
-            if (lastBack.pos.x == pos.x || lastBack.pos.y == pos.y)
+            //如果三个点在同一直线上且速度一样 则替换最后一个点
+            if ((prevBack.pos.x == lastBack.pos.x && lastBack.pos.x == pos.x) || (prevBack.pos.y == lastBack.pos.y && lastBack.pos.y == pos.y))
             {
                 if (lastBack.speed == speed)
                 {

@@ -84,8 +84,8 @@ public class SDK_IronSource : ISDK
         ob.AddComponent<IronSourceEvents>();
         GameObject.DontDestroyOnLoad(ob);
         string appKey = "YOUR_IRONSOURCE_APP_KEY";
-        // Only the rewarded video and interstitial units are passed to init here.
-        IronSource.Agent.init(appKey, IronSourceAdUnits.REWARDED_VIDEO, IronSourceAdUnits.INTERSTITIAL);
+        // The rewarded video, interstitial and offerwall units that Call shows.
+        IronSource.Agent.init(appKey, IronSourceAdUnits.REWARDED_VIDEO, IronSourceAdUnits.INTERSTITIAL, IronSourceAdUnits.OFFERWALL);
         this.mono = mono;
     }
 

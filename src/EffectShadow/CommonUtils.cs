@@ -22,6 +22,7 @@ namespace EffectShadow
         private SpriteRenderer spriteRender;
 
         private int count = 0;
+        private List<GameObject> shadows = new List<GameObject>();
 
         void Start()
         {
@@ -45,6 +46,18 @@ namespace EffectShadow
             }
         }
 
+        void OnDisable()
+        {
+            // Stopped coroutines never finish, so the afterimages still fading are removed here.
+            StopAllCoroutines();
+            foreach (GameObject obj in shadows)
+            {
+                Destroy(obj);
+            }
+            shadows.Clear();
+            count = 0;
+        }
+
         void creatShadow()
         {
             count++;
@@ -57,10 +70,11 @@ namespace EffectShadow
         {
             float life = 0;
             Vector3 srcPos = this.transform.position;
+            shadows.Add(s.obj);
             while (life < ShadowLife)
             {
-                // When isRealTime is false, the afterimage follows the sprite's current frame.
-                if (!isRealTime)
+                // When isRealTime is true, the afterimage follows the sprite's current frame.
+                if (isRealTime)
                 {
                     s.r.sprite = spriteRender.sprite;
                 }
@@ -75,6 +89,7 @@ namespace EffectShadow
                 yield return 1;
             }
             count--;
+            shadows.Remove(s.obj);
             DestroyImmediate(s.obj);
             yield return 0;
         }

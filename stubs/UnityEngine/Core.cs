@@ -152,8 +152,10 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            bool was = activeInHierarchy;
             activeSelf = value;
             if (activeInHierarchy) Engine.AwakeTree(this);
+            else if (was) Engine.DisableTree(this);
         }
 
         public void SendMessage(string methodName, object value = null)
@@ -194,7 +196,11 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             if (destroyed) return;
-            if (this is MonoBehaviour && Engine.awoken.Contains(this)) Engine.Send(this, "OnDestroy", new object[0]);
+            if (this is MonoBehaviour && Engine.awoken.Contains(this))
+            {
+                if (((MonoBehaviour)this).isActiveAndEnabled) Engine.Send(this, "OnDisable", new object[0]);
+                Engine.Send(this, "OnDestroy", new object[0]);
+            }
             destroyed = true;
             gameObject.components.Remove(this);
             Engine.awoken.Remove(this);
@@ -234,6 +240,7 @@ namespace UnityEngine
             return co;
         }
         public void StopCoroutine(Coroutine co) { Engine.coroutines.Remove(co); }
+        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(co => co.owner == this); }
     }
 
     public class Transform : Component
@@ -359,9 +366,18 @@ namespace UnityEngine
             {
                 if (coroutines.Contains(co) && !co.owner.destroyed && co.owner.gameObject.activeInHierarchy && Ready(co)) Resume(co);
             }
+            foreach (MonoBehaviour mb in Behaviours())
+            {
+                if (started.Contains(mb) && !mb.destroyed) Send(mb, "FixedUpdate", new object[0]);
+            }
             Physics2D.Step(deltaTime);
-            foreach (Object o in pendingDestroy.ToArray()) DestroyImmediateQuiet(o);
-            pendingDestroy.Clear();
+            // objects destroyed from OnDisable or OnDestroy here go at the same frame's end
+            while (pendingDestroy.Count > 0)
+            {
+                Object[] batch = pendingDestroy.ToArray();
+                pendingDestroy.Clear();
+                foreach (Object o in batch) DestroyImmediateQuiet(o);
+            }
         }
 
         static void DestroyImmediateQuiet(Object o) { if (o) o.DestroyNow(); }
@@ -406,6 +422,19 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToArray())
             {
                 if (child.gameObject.activeSelf) AwakeTree(child.gameObject);
+            }
+        }
+
+        /// <summary>OnDisable for the enabled behaviours of a tree that has just gone inactive.</summary>
+        internal static void DisableTree(GameObject go)
+        {
+            foreach (Component c in go.components.ToArray())
+            {
+                if (c is MonoBehaviour && ((MonoBehaviour)c).enabled && awoken.Contains(c)) Send(c, "OnDisable", new object[0]);
+            }
+            foreach (Transform child in go.transform.children.ToArray())
+            {
+                if (child.gameObject.activeSelf) DisableTree(child.gameObject);
             }
         }
 

@@ -13,9 +13,13 @@ public class ControlTests : GameTest
     {
         new GameObject("GuiCamera") { tag = "GuiCamera" }.AddComponent<Camera>();
         GameObject go = new GameObject("Player") { tag = "MoveControler" };
+        go.SetActive(false);
         go.AddComponent<Rigidbody2D>();
         go.AddComponent<CircleCollider2D>();
         player = go.AddComponent<PlayerControler>();
+        // the editor stores an unassigned sensor array as an empty one
+        player.RadarGroup = new Collider2D[0];
+        go.SetActive(true);
         player.moveAble = true;
         player.moveCallback = d => heard.Add("move " + d);
         player.ctrlCallback = (d, s) => heard.Add("ctrl " + d + " " + s);
@@ -57,6 +61,13 @@ public class ControlTests : GameTest
         Step();
         Assert.Equal(new Vector3(0.1f, -0.1f, 0), player.transform.position);
         Assert.Equal(2, heard.Count);
+
+        // two frames' moves before one physics step both count
+        player.moveAble = true;
+        player.MoveCommond(Vector2.down, Time.deltaTime);
+        player.MoveCommond(Vector2.down, Time.deltaTime);
+        Step();
+        Assert.Equal(new Vector3(0.1f, -0.3f, 0), player.transform.position);
     }
 
     static RectTransform Child(Transform parent, string name)
@@ -83,6 +94,7 @@ public class ControlTests : GameTest
         Step();
 
         Assert.Equal("ctrl (1.00, 0.00) 1", heard[heard.Count - 2]);
+        Assert.Equal("move (1.00, 0.00)", heard[heard.Count - 1]);
         Assert.True(player.transform.position.x > 0);
         Assert.Equal(new Vector3(100, 0, 0), touch.localPosition);
         Assert.Equal(200 / 1920f * 2 * 5 * 16 / 9f, main.localPosition.x, 4);
@@ -144,5 +156,18 @@ public class ControlTests : GameTest
         role.AddPath(new Vector3(9, 0, 0), 3, 6);
         Assert.Equal(new Vector3(9, 0, 0), role.transform.position);
         Assert.Equal(3, dirs[dirs.Count - 1]);
+
+        // a path that turns a corner keeps the corner
+        role.AddPath(new Vector3(10, 0, 0), 2, 6);
+        role.AddPath(new Vector3(11, 0, 0), 2, 6);
+        role.AddPath(new Vector3(11, 1, 0), 1, 6);
+        List<Vector3> walked = new List<Vector3>();
+        for (int i = 0; i < 40; i++)
+        {
+            Step();
+            walked.Add(role.transform.position);
+        }
+        Assert.Contains(new Vector3(11, 0, 0), walked);
+        Assert.Equal(new Vector3(11, 1, 0), role.transform.position);
     }
 }

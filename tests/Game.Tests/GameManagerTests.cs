@@ -48,7 +48,7 @@ function Last() local c = calls[#calls] return c and c.p, c and c.done, c and c.
         StartGame(Script);
         byte[] bytes = new byte[256];
         for (int i = 0; i < 256; i++) bytes[i] = (byte)i;
-        Write("Assets/StreamingAssets/fb.bin", "bin/all.bytes|m1|256|bin\nres/a.txt|m2|3|res");
+        Write("Assets/StreamingAssets/fb.bin", "bin/all.bytes|m1|256|bin\nres/gone.txt|m3|5|res\nres/a.txt|m2|3|res");
         File.WriteAllBytes(Write("Assets/StreamingAssets/bin/all.bytes", ""), bytes);
         Write("Assets/StreamingAssets/res/a.txt", "abc");
         Assert.True(FileHelper.GenBinary(root + "/Assets/StreamingAssets/"));
@@ -59,6 +59,8 @@ function Last() local c = calls[#calls] return c and c.p, c and c.done, c and c.
 
         Assert.Equal(bytes, File.ReadAllBytes(Data("bin/all.bytes")));
         Assert.Equal("abc", File.ReadAllText(Data("res/a.txt")));
+        // a listed file missing when packing is left out of the package
+        Assert.False(File.Exists(Data("res/gone.txt")));
         Assert.Equal(true, Do("return Last()")[1]);
     }
 

@@ -75,13 +75,16 @@ public class SceneTests : GameTest
     public void AfterimagesFollowAMovingSpriteAndFadeAway()
     {
         GameObject go = new GameObject("Hero");
-        go.AddComponent<SpriteRenderer>().sortingOrder = 10;
+        SpriteRenderer hero = go.AddComponent<SpriteRenderer>();
+        hero.sortingOrder = 10;
+        Sprite run1 = hero.sprite = new Sprite();
         go.AddComponent<Shadow2D>();
         List<GameObject> shadows = new List<GameObject>();
         List<int> destroyed = new List<int>();
         for (int frame = 1; frame <= 30; frame++)
         {
             if (frame <= 9) go.transform.position = new Vector3(frame * 0.1f, 0, 0);
+            if (frame == 4) hero.sprite = new Sprite();
             Step();
             foreach (GameObject o in Engine.objects) if (o.name == "shadow" && !shadows.Contains(o)) shadows.Add(o);
             foreach (GameObject o in shadows) if (o == null && destroyed.Count < shadows.IndexOf(o) + 1) destroyed.Add(frame);
@@ -89,8 +92,21 @@ public class SceneTests : GameTest
             SpriteRenderer first = shadows[0].GetComponent<SpriteRenderer>();
             Assert.Equal(1 - 2 / 18f, first.color.a, 3);
             Assert.Equal(9, first.sortingOrder);
+            // not real-time: the afterimage keeps the frame it was made with
+            Assert.Same(run1, first.sprite);
         }
         Assert.Equal(new[] { 21, 24, 27 }, destroyed);
+
+        // deactivating the sprite removes its fading afterimages, and new ones start afresh
+        go.transform.position = new Vector3(2, 0, 0);
+        Step(3);
+        go.SetActive(false);
+        Step();
+        Assert.DoesNotContain(Engine.objects, o => o.name == "shadow");
+        go.SetActive(true);
+        go.transform.position = new Vector3(3, 0, 0);
+        Step(3);
+        Assert.Equal(9, Engine.objects.Find(o => o.name == "shadow").GetComponent<SpriteRenderer>().sortingOrder);
     }
 
     [Fact]

@@ -34,6 +34,7 @@ function Failed() return failed end";
         Lua("Single", "IronSource", "showRewardedVideo");
 
         Assert.Equal(2.0, Lua("Failed")[0]);
+        Assert.Contains("IronSource.init YOUR_IRONSOURCE_APP_KEY rewardedvideo,interstitial,offerwall", log.ToString());
     }
 
     [Fact]
