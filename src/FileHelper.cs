@@ -150,7 +150,8 @@ public class FileHelper
     public static void WritteBin(string InDir, string[] filecontent, string filename)
     {
         BinaryWriter writer = new BinaryWriter(File.Create(filename));
-        writer.Write(Array.FindAll(filecontent, l => File.Exists(InDir + l.Split('|')[0])).Length);
+        writer.Write(filecontent.Length);
+        int written = 0;
 
         foreach (string l in filecontent)
         {
@@ -171,7 +172,11 @@ public class FileHelper
             writer.Write(token);
             byte[] bytes = File.ReadAllBytes(path);
             writer.Write(Encrypt(bytes, token, ENCRYPT));
+            written++;
         }
+        // The count up front covers only the entries written.
+        writer.Seek(0, SeekOrigin.Begin);
+        writer.Write(written);
 
         writer.Flush();
         writer.Close();
