@@ -385,7 +385,6 @@ public class FileHelper
         yield return in_file_www;
         string[] files = in_file_www.text.Split('\n');
 
-        float cur_count = 0;
         string files_txt_byte = files[0].Split('|')[3];
         byte[] files_txt_bytes = System.Text.Encoding.Default.GetBytes(files_txt_byte + files_txt_byte + files_txt_byte);
         foreach(var file in files)
@@ -398,8 +397,7 @@ public class FileHelper
             infile = resPath + fs[0];
             outfile = dataPath + fs[0];
             long file_size = long.Parse(fs[2]);
-            
-            cur_count++;
+
             string dir = Path.GetDirectoryName(outfile);
             if (!Directory.Exists(dir)) 	{ Directory.CreateDirectory(dir); }
             extract_count++;

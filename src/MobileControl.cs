@@ -73,7 +73,7 @@ public class MobileControl : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 
         // Field holds 0..1 stick strength, e.g. 50 of a 100 radius gives 0.5, anything past the
         // rim gives 1. The local dis below stays raw.
-        this.dis = Mathf.Clamp01(dis / (dragRangeMax));
+        this.dis = Mathf.Clamp01(dis / dragRangeMax);
         touch.localPosition = dir * Mathf.Clamp(dis, 0, dragRangeMax);
 
         // Shifts the base so the finger sits on the rim. touchPos moves with it so later drags

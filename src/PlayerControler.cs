@@ -64,7 +64,7 @@ public class PlayerControler : MonoBehaviour
         RadarGroup = new Collider2D[8];
         // Index layout: 0 top-left, 1 top, 2 top-right, 3 left, 4 right, 5 bottom-left, 6 bottom,
         // 7 bottom-right. Side sensors sit half as far out as the corners.
-        Vector2[] posAdjust = new Vector2[] { (new Vector2(-0.5f, 0.5f)), (new Vector2(0, 0.25f)), (new Vector2(0.5f, 0.5f)), (new Vector2(-0.25f, 0)), (new Vector2(0.25f, 0f)), (new Vector2(-0.5f, -0.5f)), (new Vector2(0, -0.25f)), (new Vector2(0.5f, -0.5f)) };
+        Vector2[] posAdjust = new Vector2[] { new Vector2(-0.5f, 0.5f), new Vector2(0, 0.25f), new Vector2(0.5f, 0.5f), new Vector2(-0.25f, 0), new Vector2(0.25f, 0f), new Vector2(-0.5f, -0.5f), new Vector2(0, -0.25f), new Vector2(0.5f, -0.5f) };
         for (int i = 0; i < 8; i++)
         {
             GameObject check = new GameObject("check_" + i);

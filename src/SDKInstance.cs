@@ -13,7 +13,7 @@ public class SDKInstance
     public void Add<T>(MonoBehaviour mono) where T : ISDK
     {
         // T needs a public parameterless constructor.
-        T i = (T)Activator.CreateInstance<T>();
+        T i = Activator.CreateInstance<T>();
         // On a duplicate name the first instance stays registered, yet the new one still gets
         // ToInstane and Init.
         if(!_list.ContainsKey( i.ToName()))

@@ -65,7 +65,7 @@ public class SDK_AppsFlyer : ISDK
     public string ToName()
     {
         // "SDK_AppsFlyer" splits to "AppsFlyer", which is the registry key.
-        return (typeof(SDK_AppsFlyer)).Name.Split('_')[1];
+        return typeof(SDK_AppsFlyer).Name.Split('_')[1];
     }
 
     #region Score

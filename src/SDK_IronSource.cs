@@ -162,8 +162,7 @@ public class SDK_IronSource : ISDK
     }
     void RewardedVideoAvailabilityChangedEvent(bool available)
     {
-        bool isAvailable = available;
-        Back("RewardedVideoAvailabilityChangedEvent", isAvailable);
+        Back("RewardedVideoAvailabilityChangedEvent", available);
     }
     void RewardedVideoAdStartedEvent()
     {
