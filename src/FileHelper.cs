@@ -81,8 +81,8 @@ public class FileHelper
     /// </summary>
     public static bool GenBinary(string outDir)
     {
-        string skinTxt = outDir + "fb.bin";
-        if (!File.Exists(skinTxt))
+        string listTxt = outDir + "fb.bin";
+        if (!File.Exists(listTxt))
         {
             return false;
         }
@@ -90,14 +90,14 @@ public class FileHelper
         string tempOut = Application.dataPath + "/TempOut/";
         CopyPath(outDir, tempOut);
 
-        skinTxt = tempOut + "fb.bin";
-        if (!File.Exists(skinTxt))
+        listTxt = tempOut + "fb.bin";
+        if (!File.Exists(listTxt))
         {
             return false;
         }
 
         // fb.bin lines are path|md5|size|cat. Shuffling spreads the files randomly across bundles.
-        List<string> fileLines = new List<string>(GenRandomArray(File.ReadAllLines(skinTxt)));
+        List<string> fileLines = new List<string>(GenRandomArray(File.ReadAllLines(listTxt)));
         if (Directory.Exists(outDir))
         {
             Directory.Delete(outDir, true);
